@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class GiftButton : MonoBehaviour {
+
+    public void Rewards()
+    {
+        MyAdManager.Instance.ShowRewardBasedVideo();
+
+    }
+}

@@ -122,6 +122,7 @@ public class DetectionManager : MonoBehaviour
             }
             if (finalBlocks.Contains(goal))
             {
+                firstTime = false;
                 ballMove();
             }
         }
@@ -191,7 +192,8 @@ public class DetectionManager : MonoBehaviour
                 i++;
             }
         }
-        LeanTween.move(ball, allPositions, 0.4f*finalBlocks.Count).setEaseInOutSine();
+        System.Array.Resize(ref allPositions, i);
+        LeanTween.move(ball, allPositions, 0.4f*finalBlocks.Count).setEaseInOutSine().setOnComplete(completeLevel);
     }
 
     public void completeLevel()

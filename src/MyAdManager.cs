@@ -99,6 +99,20 @@ public class MyAdManager : MonoBehaviour
         // Called when the ad click caused the user to leave the application.
         this.rewardBasedVideo.OnAdLeavingApplication += this.HandleRewardBasedVideoLeftApplication;
 
+        // Preload the first ads from the networks AdController picks
+        loadCrossadSystemData();
+        if(AdController.AdmobFirstBanner) {
+            RequestBanner();
+        }else {
+            RequestBannerFacebook();
+        }
+        if(AdController.AdmobFirstInsterstitial) {
+            RequestInterstitial();
+        }else {
+            RequestInterstitialFacebook();
+        }
+        RequestRewardBasedVideo();
+        AdController.AdsPreloaded = true;
     }
 
     //called to load the crossad system data

@@ -29,7 +29,7 @@ public class HintManager : MonoBehaviour {
             blocks = GameObject.FindGameObjectsWithTag("Block");
         }
 
-        if (PlayerPrefs.GetInt("Hints") == 0)
+        if (!PlayerPrefs.HasKey("Hints"))
         {
             PlayerPrefs.SetInt("Hints", totalHints);
         }
@@ -63,6 +63,7 @@ public class HintManager : MonoBehaviour {
 
     public void addHint()
     {
+        totalHints = PlayerPrefs.GetInt("Hints");
         totalHints+=1;
         PlayerPrefs.SetInt("Hints", totalHints);
         hintText.text = totalHints.ToString();

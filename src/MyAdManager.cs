@@ -38,6 +38,12 @@ public class MyAdManager : MonoBehaviour
     //switcher to know what ad failed to show
     private bool showingAdmob;
 
+    //failed loads in a row; once both networks have failed, or a rewarded video has, the next
+    //request waits retryDelay seconds
+    private int bannerFails;
+    private int interstitialFails;
+    private float retryDelay = 30f;
+
 
     //Crossad system ad control vars
     public int banners; //number of banner ads
@@ -153,9 +159,14 @@ public class MyAdManager : MonoBehaviour
         bannerViewFacebook.adViewDidFailWithError = (string error) =>
         {
             Debug.Log("Error cargando banner de FB");
+            bannerViewFacebook.Dispose();
             // An Audience Network failure falls back to AdMob, and an AdMob failure comes back
-            // here, so the two networks keep handing over while both fail.
-            RequestBanner();
+            // here; once both have failed, each hand-over waits retryDelay seconds.
+            if(bannerFails++ == 0) {
+                RequestBanner();
+            }else {
+                Invoke("RequestBanner", retryDelay);
+            }
         };
 
         bannerViewFacebook.AdViewDidClick = () => {
@@ -176,6 +187,7 @@ public class MyAdManager : MonoBehaviour
         bannerViewFacebook.AdViewDidLoad = () =>
         {
             Debug.Log("FACEBOOK BANNER SHOWING");
+            bannerFails = 0;
 
             //Show banner at the bottom of the screen
             bannerViewFacebook.Show(AudienceNetwork.Utility.AdUtility.height() - 50);
@@ -190,6 +202,9 @@ public class MyAdManager : MonoBehaviour
     /// </summary>
     public void RequestInterstitialFacebook() {
         Debug.Log("CARGANDO FACEBOOK");
+        if (interstitialFacebook != null) {
+            interstitialFacebook.Dispose();
+        }
         interstitialFacebook = new AudienceNetwork.InterstitialAd(interstitialFBId);
     
         interstitialFacebook.Register(this.gameObject);
@@ -205,7 +220,11 @@ public class MyAdManager : MonoBehaviour
 
             //admob has not loaded yet, ready to show
             showingAdmob = true;
-            RequestInterstitial();
+            if(interstitialFails++ == 0) {
+                RequestInterstitial();
+            }else {
+                Invoke("RequestInterstitial", retryDelay);
+            }
         };
 
         interstitialFacebook.interstitialAdDidClose = () => {
@@ -226,6 +245,7 @@ public class MyAdManager : MonoBehaviour
         {
             //set value of interstitial ready to true -> TOP
             AdController.InterstitialLoaded = true;
+            interstitialFails = 0;
 
         };
         //request ad
@@ -265,7 +285,10 @@ public class MyAdManager : MonoBehaviour
     {
         // Create a smart banner at the bottom of the screen.
         string x = this.bannerId;
-        // Each call replaces bannerView with a new smart banner docked at the bottom.
+        // Each call destroys the previous banner and docks a new smart banner at the bottom.
+        if (this.bannerView != null) {
+            this.bannerView.Destroy();
+        }
         this.bannerView = new BannerView(x, GoogleMobileAds.Api.AdSize.SmartBanner, AdPosition.Bottom);
 
         // Register for ad events.
@@ -291,6 +314,9 @@ public class MyAdManager : MonoBehaviour
 
         // Create an interstitial.
         string x = this.interstitialId;
+        if (this.interstitial != null) {
+            this.interstitial.Destroy();
+        }
         this.interstitial = new GoogleMobileAds.Api.InterstitialAd(x);
 
         // Register for ad events.
@@ -359,11 +385,16 @@ public class MyAdManager : MonoBehaviour
     #region Banner callback handlers
 
     public void HandleAdLoaded(object sender, System.EventArgs args){
+        bannerFails = 0;
     }
 
     public void HandleAdFailedToLoad(object sender, AdFailedToLoadEventArgs args){
 		//SHOW FB WHEN FAIL TO LOAD ADMOB BANNER
-        RequestBannerFacebook();
+        if(bannerFails++ == 0) {
+            RequestBannerFacebook();
+        }else {
+            Invoke("RequestBannerFacebook", retryDelay);
+        }
     }
 
     public void HandleAdOpened(object sender, System.EventArgs args){
@@ -393,11 +424,16 @@ public class MyAdManager : MonoBehaviour
 
     public void HandleInterstitialLoaded(object sender, System.EventArgs args){
         AdController.InterstitialLoaded = true;
+        interstitialFails = 0;
     }
 
     public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args){
         //admob failed to load so facebook is the next to show
-        RequestInterstitialFacebook();
+        if(interstitialFails++ == 0) {
+            RequestInterstitialFacebook();
+        }else {
+            Invoke("RequestInterstitialFacebook", retryDelay);
+        }
     }
 
     public void HandleInterstitialOpened(object sender, System.EventArgs args){
@@ -439,8 +475,8 @@ public class MyAdManager : MonoBehaviour
     //Called when an ad request failed to load.
     public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-        // Requests again at once whenever a rewarded load fails.
-        RequestRewardBasedVideo();
+        // Requests again retryDelay seconds after a rewarded load fails.
+        Invoke("RequestRewardBasedVideo", retryDelay);
     }
 
     //Called when an ad is shown.

@@ -1,7 +1,8 @@
 // Shared by the two ad SDK stand-ins (stubs/GoogleMobileAds, stubs/AudienceNetwork), which are
 // not ad services: one switch per network for whether it fills requests (the host and the tests
-// flip them), the banner on show for the host to click, and the later frame on which the SDKs
-// answer, run from a hidden kept object as the SDKs call back on the main thread.
+// flip them), the banner on show for the host to click, how many banners are on the screen, and
+// the later frame on which the SDKs answer, run from a hidden kept object as the SDKs call back
+// on the main thread.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,6 +15,16 @@ public class AdStandIn : MonoBehaviour
     // A click on the banner shown, if one is.
     public static Action bannerClick;
 
+    // Banners shown and not yet destroyed.
+    public static int bannersOnScreen;
+
+    // A banner put on the screen (+1) or taken off (-1), printed with how many are there.
+    internal static void onScreen(string what, int change)
+    {
+        bannersOnScreen += change;
+        Debug.Log(what + ", banners on screen: " + bannersOnScreen);
+    }
+
     static AdStandIn runner;
     List<Action> queue = new List<Action>();
 
@@ -21,6 +32,7 @@ public class AdStandIn : MonoBehaviour
     {
         admobFills = audienceFills = true;
         bannerClick = null;
+        bannersOnScreen = 0;
         GoogleMobileAds.Api.RewardBasedVideoAd.Instance = new GoogleMobileAds.Api.RewardBasedVideoAd();
     }
 

@@ -117,6 +117,8 @@ public class JobTests : GameTest
         Assert.NotNull(find("Solution2"));
         Assert.Equal(2, hints);
         Assert.Equal("2", find("Hints").GetComponent<Text>().text);
+        play("tap HintManager addHints 10", "tap HintManager addHint");
+        Assert.Equal(13, hints);
     }
 
     [Fact]
@@ -168,6 +170,7 @@ public class JobTests : GameTest
         Assert.Contains("Audience Network banner shown", play("banner", "wait 0.1"));
         Assert.Contains("AdMob banner shown", play("fill audience off", "banner", "wait 0.1"));
         Assert.Contains("AdMob banner shown", play("banner", "wait 0.1"));
+        Assert.Equal(1, AdStandIn.bannersOnScreen);
     }
 
     [Fact]

@@ -69,6 +69,9 @@ public class RuleTests : GameTest
         play("tap HintManager checkHint", "wait 1");
         Assert.Null(find("Solution1"));
         Assert.Equal(0, hints);
+        play("tap Reset resetPuzzle", "tap HintManager checkHint", "wait 1");
+        Assert.Null(find("Solution1"));
+        Assert.Equal(0, hints);
     }
 
     [Fact]
@@ -104,11 +107,13 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void EachAdNetworkFailingHandsOverToTheOther()
+    public void EachAdNetworkFailingHandsOverToTheOtherAndBothFailingWait()
     {
-        string printed = play("fill admob off", "fill audience off", "banner", "wait 0.1");
-        Assert.True(count(printed, "Error cargando banner de FB") >= 2);
-        Assert.Contains("Audience Network banner shown", play("fill audience on", "wait 0.1"));
+        string printed = play("fill admob off", "fill audience off", "banner", "wait 1");
+        Assert.Equal(1, count(printed, "Error cargando banner de FB"));
+        Assert.Contains("Audience Network banner shown", play("fill audience on", "wait 30"));
+        printed = play("fill audience off", "tap Play loadDifficultyLevelSelectionScene", "wait 1");
+        Assert.Equal(1, count(printed, "CARGANDO ADMOB"));
     }
 
     [Fact]

@@ -9,6 +9,7 @@ namespace AudienceNetwork
         public FBAdViewBridgeErrorCallback adViewDidFailWithError;
         public FBAdViewBridgeCallback AdViewDidClick;
         public FBAdViewBridgeCallback AdViewDidLoad;
+        bool onScreen;
 
         public AdView(string placementId, AdSize size) { }
 
@@ -25,11 +26,17 @@ namespace AudienceNetwork
 
         public void Show(double y)
         {
-            Debug.Log("Audience Network banner shown at y=" + y);
+            onScreen = true;
+            AdStandIn.onScreen("Audience Network banner shown at y=" + y, 1);
             AdStandIn.bannerClick = () => AdViewDidClick?.Invoke();
         }
 
-        public void Dispose() { }
+        // Releases the banner: it leaves the screen.
+        public void Dispose()
+        {
+            if (onScreen) AdStandIn.onScreen("Audience Network banner destroyed", -1);
+            onScreen = false;
+        }
     }
 
     public class InterstitialAd
@@ -61,6 +68,9 @@ namespace AudienceNetwork
             Debug.Log("Audience Network interstitial shown");
             AdStandIn.later(() => interstitialAdDidClose?.Invoke());
         }
+
+        // Releases the interstitial: it can no longer be shown.
+        public void Dispose() { loaded = false; }
     }
 }
 

@@ -39,7 +39,7 @@ namespace GoogleMobileAds.Api
     {
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        internal bool loaded;
+        internal bool loaded, onScreen;
 
         public bool IsLoaded() { return loaded; }
 
@@ -68,6 +68,14 @@ namespace GoogleMobileAds.Api
             return true;
         }
 
+        // Releases the ad: it can no longer be shown, and a banner leaves the screen.
+        public void Destroy()
+        {
+            loaded = false;
+            if (onScreen) AdStandIn.onScreen("AdMob banner destroyed", -1);
+            onScreen = false;
+        }
+
         internal void open() { OnAdOpening?.Invoke(this, EventArgs.Empty); }
 
         internal void close() { OnAdClosed?.Invoke(this, EventArgs.Empty); }
@@ -83,7 +91,8 @@ namespace GoogleMobileAds.Api
         {
             load(() =>
             {
-                Debug.Log("AdMob banner shown at the " + position);
+                onScreen = true;
+                AdStandIn.onScreen("AdMob banner shown at the " + position, 1);
                 AdStandIn.bannerClick = () =>
                 {
                     open();

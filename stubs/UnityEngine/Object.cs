@@ -165,6 +165,15 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) { Engine.startCoroutine(this, routine); }
 
+        // Calls the named method on this script after the given seconds.
+        public void Invoke(string methodName, float time) { StartCoroutine(invoke(methodName, time)); }
+
+        IEnumerator invoke(string methodName, float time)
+        {
+            yield return new WaitForSeconds(time);
+            Engine.call(this, methodName);
+        }
+
         public static void print(object message) { Debug.Log(message); }
     }
 

@@ -61,6 +61,8 @@ namespace UnityEngine
         public static int GetInt(string key) { return saved.TryGetValue(key, out int value) ? value : 0; }
 
         public static void SetInt(string key, int value) { saved[key] = value; }
+
+        public static bool HasKey(string key) { return saved.ContainsKey(key); }
     }
 
     public static class Application

@@ -284,12 +284,11 @@ public class MyAdManager : MonoBehaviour
     public void RequestBanner()
     {
         // Create a smart banner at the bottom of the screen.
-        string x = this.bannerId;
         // Each call destroys the previous banner and docks a new smart banner at the bottom.
         if (this.bannerView != null) {
             this.bannerView.Destroy();
         }
-        this.bannerView = new BannerView(x, GoogleMobileAds.Api.AdSize.SmartBanner, AdPosition.Bottom);
+        this.bannerView = new BannerView(this.bannerId, GoogleMobileAds.Api.AdSize.SmartBanner, AdPosition.Bottom);
 
         // Register for ad events.
         this.bannerView.OnAdLoaded += this.HandleAdLoaded;
@@ -313,11 +312,10 @@ public class MyAdManager : MonoBehaviour
         showingAdmob = true;
 
         // Create an interstitial.
-        string x = this.interstitialId;
         if (this.interstitial != null) {
             this.interstitial.Destroy();
         }
-        this.interstitial = new GoogleMobileAds.Api.InterstitialAd(x);
+        this.interstitial = new GoogleMobileAds.Api.InterstitialAd(this.interstitialId);
 
         // Register for ad events.
         this.interstitial.OnAdLoaded += this.HandleInterstitialLoaded;
@@ -336,9 +334,7 @@ public class MyAdManager : MonoBehaviour
 
         // A plain request with no targeting; banners, interstitials and rewarded videos all use
         // it.
-        AdRequest request = new AdRequest.Builder().Build();
-
-		return request;
+        return new AdRequest.Builder().Build();
     }
 
 

@@ -127,18 +127,18 @@ public class MyAdManager : MonoBehaviour
         // Needs an object named GSD with GlobalStateData whose arrays hold at least banners and
         // inters entries; a count of zero gives empty arrays.
         GSD = GameObject.Find("GSD");
-        GlobalStateData GSDname = GSD.GetComponent<GlobalStateData>();
+        GlobalStateData globalStateData = GSD.GetComponent<GlobalStateData>();
 
-        banners = GSDname.banners;
+        banners = globalStateData.banners;
         banners_str = new string[banners];
         for(int i = 0; i < banners; i++){
-            banners_str[i] = GSDname.banners_str[i];
+            banners_str[i] = globalStateData.banners_str[i];
         }
 
-        inters = GSDname.inters;
+        inters = globalStateData.inters;
         inters_str = new string[inters];
         for(int i = 0; i < inters; i++){
-            inters_str[i] = GSDname.inters_str[i];
+            inters_str[i] = globalStateData.inters_str[i];
         }
 
     }
